@@ -1,0 +1,78 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// The form tests share FractalPoint's static palette and the display, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MobileFractal.Tests
+{
+	public class MainFormTests : IDisposable
+	{
+		private readonly MainForm _form = new MainForm();
+		private readonly FractalPictureBox _picture;
+		private readonly Label _labelCycle;
+
+		public MainFormTests()
+		{
+			_form.Show();
+			_picture = (FractalPictureBox)_form.Controls[0];
+			_labelCycle = (Label)_form.Controls[2];
+		}
+
+		public void Dispose()
+		{
+			if (!_form.IsDisposed)
+				_form.Close();
+		}
+
+		private static bool PumpUntil(Func<bool> done, int seconds)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!done())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds)
+					return false;
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			return true;
+		}
+
+		private int Passes()
+		{
+			int passes;
+			return int.TryParse(_labelCycle.Text, out passes) ? passes : -1;
+		}
+
+		private bool IsBlack(int x, int y)
+		{
+			lock (_picture)
+				return ((Bitmap)_picture.Image).GetPixel(x, y).ToArgb() == Color.Black.ToArgb();
+		}
+
+		[Fact]
+		public void StartDrawsTheSetBlackAndTheOutsideInColour()
+		{
+			Assert.True(PumpUntil(() => Passes() >= 5, 60));
+			// The view starts at (-2.5, -3) with 5 units across: the origin lies in the set, the
+			// corner escapes at once.
+			Assert.True(IsBlack(_picture.Width / 2, _picture.Width * 3 / 5));
+			Assert.False(IsBlack(5, 5));
+		}
+
+		[Fact]
+		public void CloseButtonStopsTheCalculationAndClosesTheForm()
+		{
+			Assert.True(PumpUntil(() => Passes() >= 1, 60));
+			Stopwatch watch = Stopwatch.StartNew();
+			((Button)_form.Controls[1]).PerformClick();
+			Assert.True(_form.IsDisposed);
+			Assert.True(watch.Elapsed.TotalSeconds < 10);
+		}
+
+	}
+}
