@@ -253,8 +253,9 @@ namespace MobileFractal
             {
                 while (true)
                 {
-                    // Each exit clears _calculos, which is what StopThread waits on.
-                    if (_stop) { _calculos = null; return; }
+                    // Each exit clears _calculos, which is what StopThread waits on. The thread
+                    // also ends once every pass is done.
+                    if (_stop || _cycles > FractalPoint.Limit) { _calculos = null; return; }
 
                     drawFractal(_fractalData);
 

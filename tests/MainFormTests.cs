@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -54,6 +55,22 @@ namespace MobileFractal.Tests
 				return ((Bitmap)_picture.Image).GetPixel(x, y).ToArgb() == Color.Black.ToArgb();
 		}
 
+		/// <summary>
+		/// Drags on the picture through the mouse handlers that InitializeComponent wires.
+		/// </summary>
+		private void Drag(int x, int y, int width)
+		{
+			Mouse("OnMouseDown", x, y);
+			Mouse("OnMouseMove", x + width, y + width);
+			Mouse("OnMouseUp", x + width, y + width);
+		}
+
+		private void Mouse(string handler, int x, int y)
+		{
+			typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(_picture, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+		}
+
 		[Fact]
 		public void StartDrawsTheSetBlackAndTheOutsideInColour()
 		{
@@ -72,6 +89,16 @@ namespace MobileFractal.Tests
 			((Button)_form.Controls[1]).PerformClick();
 			Assert.True(_form.IsDisposed);
 			Assert.True(watch.Elapsed.TotalSeconds < 10);
+		}
+
+		[Fact]
+		public void CalculationEndsAfterTheLastPassAndAZoomStartsANewRun()
+		{
+			string last = (FractalPoint.Limit + 1).ToString();
+			Assert.True(PumpUntil(() => _labelCycle.Text == last, 300));
+			Assert.False(PumpUntil(() => _labelCycle.Text != last, 1));
+			Drag(10, 10, 50);
+			Assert.True(PumpUntil(() => Passes() > 0 && Passes() <= FractalPoint.Limit, 30));
 		}
 
 	}
