@@ -98,9 +98,9 @@ namespace MobileFractal
 		{
 			_zoomobject.OnMouseUp(e.X,e.Y);
 			
-			Rectangle r = _zoomobject.ZoomArea;
-			// The zoom rectangle is read as grid indices. Right and Bottom must stay inside the
-			// array or the index throws.
+			// The zoom rectangle is read as grid indices, so it is kept inside the grid: Right and
+			// Bottom stay valid indices.
+			Rectangle r = Rectangle.Intersect(_zoomobject.ZoomArea, new Rectangle(0, 0, _fractalData.GetLength(0) - 1, _fractalData.GetLength(1) - 1));
 			FractalPoint start = _fractalData[r.Left,r.Top];
 			FractalPoint end = _fractalData[r.Right,r.Bottom];
 			

@@ -55,6 +55,15 @@ namespace MobileFractal.Tests
 				return ((Bitmap)_picture.Image).GetPixel(x, y).ToArgb() == Color.Black.ToArgb();
 		}
 
+		private bool HasBlackPixel()
+		{
+			for (int x = 0; x < _picture.Width; x += 10)
+				for (int y = 0; y < _picture.Height; y += 10)
+					if (IsBlack(x, y))
+						return true;
+			return false;
+		}
+
 		/// <summary>
 		/// Drags on the picture through the mouse handlers that InitializeComponent wires.
 		/// </summary>
@@ -101,5 +110,22 @@ namespace MobileFractal.Tests
 			Assert.True(PumpUntil(() => Passes() > 0 && Passes() <= FractalPoint.Limit, 30));
 		}
 
+		[Fact]
+		public void DragZoomsIntoTheRectangle()
+		{
+			Assert.True(PumpUntil(() => Passes() >= 3, 60));
+			Assert.True(HasBlackPixel());
+			// Near the top-left corner every point lies far outside the set.
+			Drag(10, 10, 50);
+			Assert.True(PumpUntil(() => !HasBlackPixel(), 60));
+		}
+
+		[Fact]
+		public void DragPastTheBottomEdgeZooms()
+		{
+			// The rectangle keeps the aspect ratio, so its bottom lies below the picture.
+			Drag(100, 450, 200);
+			Assert.True(PumpUntil(() => Passes() >= 1, 60));
+		}
 	}
 }
