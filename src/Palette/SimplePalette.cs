@@ -11,9 +11,9 @@ namespace MobileFractal.Palette
         public Color GetColor(int pos)
         {
 			pos *= 5;
-            // Only red cycles, every 51 positions. Green and blue fall once pos exceeds 255 and
-            // can go negative, which makes FromArgb throw.
-            return Color.FromArgb(255 - (pos % 255), 255 - (pos % 65025), 255 - (pos % 16581375));
+            // Red cycles every 51 positions. Green and blue fall with the next base-255 digits of
+            // pos.
+            return Color.FromArgb(255 - (pos % 255), 255 - (pos % 65025) / 255, 255 - (pos % 16581375) / 65025);
         }
     }
 }
