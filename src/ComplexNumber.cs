@@ -128,8 +128,9 @@ namespace MobileFractal
 		{
 			if(_imaginary == 0)
 			{
-				// For zero imaginary part this takes the root of |real|, so √-4 gives 2, not 2i.
-				_real = Math.Sqrt(_real > 0? _real: - _real);
+				// A negative real has an imaginary root, so √-4 gives 2i.
+				_imaginary = Math.Sqrt(_real < 0? - _real: 0);
+				_real = Math.Sqrt(_real > 0? _real: 0);
 				return this;
 			}
 			
@@ -162,13 +163,13 @@ namespace MobileFractal
 				return Real == objComplex.Real && Imaginary == objComplex.Imaginary;	
 			}
 			
-			// A bare number compares by real part alone and ignores the imaginary part.
+			// A bare number equals only a value whose imaginary part is 0.
 			if(obj is double)
-				return Real == (double)obj;
+				return Real == (double)obj && Imaginary == 0;
 			if (obj is float)
-				return Real == (float)obj;
+				return Real == (float)obj && Imaginary == 0;
 			if (obj is int)
-				return Real == (int)obj;
+				return Real == (int)obj && Imaginary == 0;
 			
 			return false;
 		}
