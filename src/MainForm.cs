@@ -151,10 +151,6 @@ namespace MobileFractal
         {
             try
             {
-                // Passes stop after Limit, since every point has ended by then.
-                if (_cycles > FractalPoint.Limit)
-                    return;
-
                 int width = data.GetLength(0);
                 int height = data.GetLength(1);
                 Color color;
