@@ -302,8 +302,8 @@ namespace MobileFractal
             }
             else
             {
-            	// Runs on the UI thread without the lock, while the increment above holds it.
-            	_addSub--;
+            	lock(labelMissing)
+            		_addSub--;
 				labelMissing.Text = message.ToString();                    
             }
         }
