@@ -14,7 +14,7 @@ namespace MobileFractal
 		
 		private Bitmap _current;
 		/// <summary>
-		/// _buffer holds the previous frame. Swicth shows it and keeps the visible one as the next
+		/// _buffer holds the previous frame. Switch shows it and keeps the visible one as the next
 		/// buffer.
 		/// </summary>
 		private Bitmap _buffer;
@@ -81,13 +81,13 @@ namespace MobileFractal
 			}
 		}
 		
-		public void Swicth()
+		public void Switch()
 		{
 			// Called from the calculation thread, so the swap is posted to the UI thread without
 			// waiting.
 			if(this.InvokeRequired)
 			{
-				this.BeginInvoke(new delegateSwitch(Swicth),new object[]{});
+				this.BeginInvoke(new delegateSwitch(Switch),new object[]{});
 				return;
 			}
 			

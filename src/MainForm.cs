@@ -259,7 +259,7 @@ namespace MobileFractal
 
                     // Shows the frame just drawn. It is posted to the UI thread, so it may run
                     // after the next pass has begun.
-                    imgFractal.Swicth();
+                    imgFractal.Switch();
                     DrawZoomRectangle();
 
                     if (_stop) { _calculos = null; return; }
