@@ -280,7 +280,7 @@ namespace MobileFractal
         /// Counts label updates that are posted but not yet run. Above 2, new updates are dropped
         /// so the UI queue does not flood.
         /// </summary>
-        private int _addSub = 0;
+        private int _pendingLabelUpdates = 0;
         
         private void updateLabelMissing(int message)
         {
@@ -293,9 +293,9 @@ namespace MobileFractal
             {
             	lock(labelMissing)
             	{
-            		if(_addSub > 2)
+            		if(_pendingLabelUpdates > 2)
             			return;
-            		_addSub++;
+            		_pendingLabelUpdates++;
             	}
             	
                 labelMissing.BeginInvoke(new updateLabelDelegateInt(updateLabelMissing), new object[] { message });
@@ -303,7 +303,7 @@ namespace MobileFractal
             else
             {
             	lock(labelMissing)
-            		_addSub--;
+            		_pendingLabelUpdates--;
 				labelMissing.Text = message.ToString();                    
             }
         }
